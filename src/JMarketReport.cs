@@ -5,8 +5,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Data;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Drawing;
 using BRITEZA.RENRILIN.Entity;
 using BRITEZA.RENRILIN.Entity.Interface;
 using BRITEZA.RENRILIN.IoC;
@@ -257,11 +255,12 @@ namespace BRITEZA.RENRILIN.AddIns
                     }
                     else
                     {
-                        // Away from page 1, both positions are shifted by one page of rows
-                        // (Grid.RowCount) to get stockList indexes.
-                        sc = stockList[this.jdgReport.Grid.RowCount + e.PageIndex];
-                        stockList.RemoveAt(this.jdgReport.Grid.RowCount + e.PageIndex);
-                        stockList.Insert(this.jdgReport.Grid.RowCount + e.PageTotal, sc);
+                        // Away from page 1, both positions are shifted by the rows of the pages
+                        // before this one to get stockList indexes.
+                        int first = (this.jdgReport.Grid.GetPageIndex() - 1) * this.jdgReport.Grid.RowCount;
+                        sc = stockList[first + e.PageIndex];
+                        stockList.RemoveAt(first + e.PageIndex);
+                        stockList.Insert(first + e.PageTotal, sc);
                     }
                     //删除存储并重新存储自选股相关记录
                     UserDefineFactory.GetInstance().DeleteFromPlate(string.Empty);
@@ -521,7 +520,7 @@ namespace BRITEZA.RENRILIN.AddIns
                         columns[index].Label = "涨幅%";
                     }
                     this.stockList.Clear();
-                    this.stockList.AddRange(UserDefinedStockGroupManager.GetStockListById((int)category.Value));
+                    this.stockList.AddRange(UserDefineFactory.GetInstance().GetStockListById((int)category.Value));
                     // Plate 0 is the favourites list, and only it allows moving rows.
                     if ((int)category.Value == 0)
                     {

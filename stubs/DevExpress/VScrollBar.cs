@@ -1,0 +1,8 @@
+// Stand-in for DevExpress's vertical scroll bar (a commercial control no registry here serves):
+// the WinForms scroll bar under the name the add-in uses.
+namespace DevExpress.XtraEditors
+{
+    public class VScrollBar : System.Windows.Forms.VScrollBar
+    {
+    }
+}
