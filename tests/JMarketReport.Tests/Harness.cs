@@ -56,6 +56,14 @@ namespace JMarketReport.Tests
             return this.Grid.GetValues("代码").ConvertAll(v => (string)v);
         }
 
+        /// <summary>
+        /// The name of the column shown in the given slot (columns are 90 wide, rows 20 high).
+        /// </summary>
+        public string ColumnAt(int slot)
+        {
+            return this.Grid.Grid.Columns[slot * 90 + 45, 5].Name;
+        }
+
         public List<object> Values(string column)
         {
             return this.Grid.GetValues(column);
@@ -79,7 +87,7 @@ namespace JMarketReport.Tests
         /// </summary>
         public void Click(MouseButtons button, int slot, int row, int clicks = 1)
         {
-            MouseEventArgs e = new MouseEventArgs(button, clicks, slot * 80 + 40, (row + 1) * 20 + 10, 0);
+            MouseEventArgs e = new MouseEventArgs(button, clicks, slot * 90 + 45, (row + 1) * 20 + 10, 0);
             Raise(this.Grid, 2 == clicks ? "OnMouseDoubleClick" : "OnMouseClick", e);
         }
 

@@ -66,10 +66,10 @@ namespace JMarketReport.Tests
                 Assert.Equal(0, h.Grid.GetHiddenColumnsCount());
                 h.Key(Keys.Right);
                 Assert.Equal(1, bar.Value);
-                Assert.Equal("名称", h.Grid.Grid.Columns[1 * 80 + 40, 5].Name);
-                Assert.Equal("现价", h.Grid.Grid.Columns[2 * 80 + 40, 5].Name);
+                Assert.Equal("名称", h.ColumnAt(1));
+                Assert.Equal("现价", h.ColumnAt(2));
                 h.Key(Keys.Left);
-                Assert.Equal("涨跌幅", h.Grid.Grid.Columns[2 * 80 + 40, 5].Name);
+                Assert.Equal("涨跌幅", h.ColumnAt(2));
                 Assert.Equal(0, bar.Value);
             }
         }

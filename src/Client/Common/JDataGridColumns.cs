@@ -7,7 +7,7 @@ namespace BRITEZA.RENRILIN.Client.Common
     /// </summary>
     public class JDataGridColumns
     {
-        internal const int ColumnWidth = 80;
+        internal const int ColumnWidth = 90;
 
         internal JDataGridColumn[] Items = new JDataGridColumn[0];
         internal int HiddenCount = 0;

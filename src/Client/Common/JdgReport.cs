@@ -275,8 +275,8 @@ namespace BRITEZA.RENRILIN.Client.Common
             List<JDataGridColumn> shown = this.grid.Columns.GetShownColumns();
             int width = JDataGridColumns.ColumnWidth;
             int height = JDataGrid.RowHeight;
-            TextFormatFlags right = TextFormatFlags.Right | TextFormatFlags.VerticalCenter;
-            TextFormatFlags left = TextFormatFlags.Left | TextFormatFlags.VerticalCenter;
+            TextFormatFlags right = TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine;
+            TextFormatFlags left = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine;
             for (int c = 0; c < shown.Count; c++)
             {
                 TextRenderer.DrawText(g, shown[c].Label, this.Font, new Rectangle(c * width, 0, width, height), style.ForeColor, right);
