@@ -12,7 +12,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void ShowsTheQuoteTableOfAMarketCategory()
         {
-            using (Harness h = new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0)))
+            using (Harness h = Harness.OpenShares())
             {
                 Assert.Equal("沪深A股报价表", h.Title);
                 Assert.StartsWith("(排序: 涨跌幅￬)", h.Hint);

@@ -8,11 +8,6 @@ namespace JMarketReport.Tests
 {
     public class ColumnTests
     {
-        private static Harness OpenShares()
-        {
-            return new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0));
-        }
-
         private static void Pick(Harness h, int slot, params string[] path)
         {
             h.Click(MouseButtons.Right, slot, -1);
@@ -31,7 +26,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void TabAndTheTopControlSwitchTheColumnGroup()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 h.Key(Keys.Tab);
                 Assert.Equal(new[] { "代码", "名称", "总股本", "流通股本" }, Enumerable.Range(0, 4).Select(h.ColumnAt));
@@ -46,7 +41,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void TheColumnMenuAddsDeletesAndRestoresColumns()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 try
                 {
@@ -73,11 +68,11 @@ namespace JMarketReport.Tests
         {
             try
             {
-                using (Harness h = OpenShares())
+                using (Harness h = Harness.OpenShares())
                 {
                     Pick(h, 5, "删除列");
                 }
-                using (Harness h = OpenShares())
+                using (Harness h = Harness.OpenShares())
                 {
                     Assert.Equal("总金额", h.ColumnAt(5));
                     Assert.Equal(PriceGroup.None, ColumnManager.Load(Price.Stock).Single(c => "总量" == c.Name).PG);
@@ -92,7 +87,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void RightClickInTheRowsGoesToTheHost()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 h.Click(MouseButtons.Right, 1, 2);
                 Assert.Equal("OnRightButtonClick", h.Log.Last());

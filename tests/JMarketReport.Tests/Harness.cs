@@ -41,6 +41,11 @@ namespace JMarketReport.Tests
             this.Grid = this.Report.Controls.OfType<JdgReport>().Single();
         }
 
+        public static Harness OpenShares()
+        {
+            return new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0));
+        }
+
         public string Title
         {
             get { return this.Report.Controls.Find("jLabelTitleMessage", true)[0].Text; }

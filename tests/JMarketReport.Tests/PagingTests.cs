@@ -8,15 +8,10 @@ namespace JMarketReport.Tests
 {
     public class PagingTests
     {
-        private static Harness OpenShares()
-        {
-            return new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0));
-        }
-
         [Fact]
         public void PageDownShowsTheNextRowsAndAsksForThem()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 int rowCount = h.Grid.Grid.RowCount;
                 List<StockCode> order = new List<StockCode>(BRITEZA.RENRILIN.Client.Common.StockDA.GetOrderStockCodeList());
@@ -37,7 +32,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void TheLastPageIsShortAndPagingStopsAtTheEnds()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 int rowCount = h.Grid.Grid.RowCount;
                 int total = BRITEZA.RENRILIN.Client.Common.StockDA.GetOrderStockCodeList().Count;
@@ -59,7 +54,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void ArrowKeysShiftTheMarketColumns()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 HScrollBar bar = (HScrollBar)h.Report.Controls.Find("jhScrollBar", true)[0];
                 h.Key(Keys.Left);
@@ -77,7 +72,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void ClicksSelectRows()
         {
-            using (Harness h = OpenShares())
+            using (Harness h = Harness.OpenShares())
             {
                 List<string> codes = h.Codes();
                 h.Click(MouseButtons.Left, 0, 3);

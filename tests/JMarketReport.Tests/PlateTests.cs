@@ -121,7 +121,7 @@ namespace JMarketReport.Tests
         public void BottomTabsAndTheirMenusOpenTheirTables()
         {
             string[] titles = { "分类", "沪深A股", "中小企业板块", "创业板", "沪深B股", "沪深基金", "自选股", "板块", "自定义" };
-            using (Harness h = new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0)))
+            using (Harness h = Harness.OpenShares())
             {
                 Control tabs = h.Report.Controls.Find("bottomControl", true)[0];
                 System.Action<int> click = i => Harness.Raise(tabs, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1,

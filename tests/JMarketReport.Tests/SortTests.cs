@@ -24,7 +24,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void HeaderClicksSortEveryRowByThatColumn()
         {
-            using (Harness h = new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0)))
+            using (Harness h = Harness.OpenShares())
             {
                 h.Key(Keys.PageDown);
                 h.Click(MouseButtons.Left, PriceSlot, -1);
@@ -50,7 +50,7 @@ namespace JMarketReport.Tests
         [Fact]
         public void ResortAndRegainKeepTheHostsOrder()
         {
-            using (Harness h = new Harness(new Category(CategoryType.Instrument, InstrumentType.A股, 0)))
+            using (Harness h = Harness.OpenShares())
             {
                 h.Click(MouseButtons.Left, PriceSlot, -1);
                 List<StockCode> sorted = new List<StockCode>(StockDA.GetOrderStockCodeList());
