@@ -47,6 +47,7 @@ namespace BRITEZA.RENRILIN.AddIns
         private Style style = new Style();
         private Category category = new Category(CategoryType.Instrument, InstrumentType.A股, 1);
         private DateTime dateTime = DateTime.Now;
+        private static readonly Font titleFont = new Font("Arial", 9, FontStyle.Regular);
 
         private JdgReport jdgReport;
         private System.Windows.Forms.Panel panelTitle;
@@ -610,7 +611,7 @@ namespace BRITEZA.RENRILIN.AddIns
             topControl.BackColor = style.BackColor;
             topControl.Init(style);
             topControl.Invalidate();
-            jLabelTitleMessage.Font = new Font("Arial", 9, FontStyle.Regular);
+            jLabelTitleMessage.Font = titleFont;
             jLabelTitleMessage.ForeColor = style.OtherColor;
             jLabelPoint.BackColor = style.BackColor;
             jLabelPoint.ForeColor = style.FlagColor;
@@ -1369,6 +1370,8 @@ namespace BRITEZA.RENRILIN.AddIns
             }));
 
             cms.Items.Add(tsmi_default);
+            // The menu is disposed once it has closed and its click has run.
+            cms.Closed += (sender, e) => this.BeginInvoke(new MethodInvoker(cms.Dispose));
 
             cms.Show(this, x, y);
         }
