@@ -96,7 +96,7 @@ namespace BRITEZA.RENRILIN.AddIns
             jdgReport.PagiNationChanged += (sender, e) =>
             {
                 // RowCount is used as the number of rows on one page.
-                int pageTotal = jdgReport.Grid.RowCount;
+                int pageSize = jdgReport.Grid.RowCount;
                 if (1 == e.PageIndex && sortOffset < 0)
                 {
                     this.sortOffset = -1;
@@ -111,13 +111,13 @@ namespace BRITEZA.RENRILIN.AddIns
                     // the stockList index of the page's first row. With 20 rows per page, page 3
                     // gives -(2 * 20) - 1 = -41, which Draw and RegainInitData both turn into
                     // index 40.
-                    this.sortOffset = (e.PageIndex - 1) * pageTotal * -1 - 1;
+                    this.sortOffset = (e.PageIndex - 1) * pageSize * -1 - 1;
                 }
                 else if (1 < e.PageIndex && sortOffset > 0)
                 {
                     // This is the ascending counterpart: page 3 with 20 rows gives 2 * 20 + 1 =
                     // 41, which is again index 40. On page 1 only the sign is kept, as -1 or 1.
-                    this.sortOffset = (e.PageIndex - 1) * pageTotal + 1;
+                    this.sortOffset = (e.PageIndex - 1) * pageSize + 1;
                 }
                 // Raised after sortOffset is updated, so handlers reading SortOffset see the new
                 // page.
@@ -134,7 +134,7 @@ namespace BRITEZA.RENRILIN.AddIns
             };
             topControl.TopControlHandler += (sender, e) =>
             {
-                priceGroup = e.C;
+                priceGroup = e.PriceGroup;
                 BindVisibleColumns();
                 Draw();
             };
@@ -410,10 +410,10 @@ namespace BRITEZA.RENRILIN.AddIns
                             {
                                 // With code order, the 涨跌幅 header loses its ￬ arrow so it does not
                                 // show a sort that is not in effect.
-                                JDataGridColumn abc = Array.Find(this.jdgReport.Columns, g => g.Name == "涨跌幅");
-                                if (null != abc && abc.Label.Contains("￬"))
+                                JDataGridColumn column = Array.Find(this.jdgReport.Columns, g => g.Name == "涨跌幅");
+                                if (null != column && column.Label.Contains("￬"))
                                 {
-                                    abc.Label = abc.Name;
+                                    column.Label = column.Name;
                                 }
                             }
                             stockList = StockDA.GetStockList(
@@ -539,7 +539,7 @@ namespace BRITEZA.RENRILIN.AddIns
                     }
                     else
                     {
-                        QuoteConst.QuoteTitleMessage = UserDefineFactory.GetInstance().GetStockGroupId((int)category.Value);
+                        QuoteConst.QuoteTitleMessage = UserDefineFactory.GetInstance().GetStockGroupName((int)category.Value);
                     }
                     jLabelPoint.Text = this.sortMessage;
                     break;
@@ -678,7 +678,7 @@ namespace BRITEZA.RENRILIN.AddIns
 
         public void Draw()
         {
-            int pageTotal = jdgReport.Grid.RowCount;
+            int pageSize = jdgReport.Grid.RowCount;
             int endIndex = 0, beginIndex = 0;
 
             if (this.sortOffset == -1 || this.sortOffset == 1)
@@ -691,17 +691,17 @@ namespace BRITEZA.RENRILIN.AddIns
                 // beginIndex 40, and -1 or 1 gives 0.
                 beginIndex = Convert.ToInt32(Math.Abs(this.sortOffset)) - 1;
             }
-            if (this.stockList.Count <= pageTotal)
+            if (this.stockList.Count <= pageSize)
             {
                 //如果待显示的股票总数不大于目标显示页的记录总数
                 endIndex = this.stockList.Count;
             }
-            else if (this.stockList.Count >= (beginIndex + pageTotal))
+            else if (this.stockList.Count >= (beginIndex + pageSize))
             {
                 //如果目标显示页的记录总数未超出待显示的股票总数
-                endIndex = (beginIndex + pageTotal);
+                endIndex = (beginIndex + pageSize);
             }
-            else if (this.stockList.Count < (beginIndex + pageTotal))
+            else if (this.stockList.Count < (beginIndex + pageSize))
             {
                 //如果目标显示页的记录总数将要超出待显示的股票总数
                 endIndex = beginIndex + this.stockList.Count - Convert.ToInt32(Math.Abs(this.sortOffset)) + 1;
@@ -1156,7 +1156,7 @@ namespace BRITEZA.RENRILIN.AddIns
         /// <summary>
         /// [#ABB40] 对数据进行重新排序；
         /// </summary>
-        private void SortGridFields(string columnName, bool sortFlag)
+        private void SortGridFields(string columnName, bool ascending)
         {
             //报价表中数据排序
             List<JGenericRow> jrs = new List<JGenericRow>();
@@ -1208,7 +1208,7 @@ namespace BRITEZA.RENRILIN.AddIns
             // ascending result reversed.
             jrs.Sort(comparer);
             //判断是否将数组倒置
-            if (!sortFlag)
+            if (!ascending)
             {
                 jrs.Reverse();
             }
@@ -1244,15 +1244,15 @@ namespace BRITEZA.RENRILIN.AddIns
         }
         /// <summary>
         /// index is the clicked column's position in columns, and added or moved columns are
-        /// inserted there with the current price group. When flag is false (the first two columns),
+        /// inserted there with the current price group. When editable is false (the first two columns),
         /// only 恢复默认 is offered.
         /// </summary>
-        private void PopUp(int x, int y, string name, int index, bool flag)
+        private void PopUp(int x, int y, string name, int index, bool editable)
         {
             //添加右键菜单
             ContextMenuStrip cms = new ContextMenuStrip();
 
-            if (flag)
+            if (editable)
             {
                 ToolStripMenuItem tsmi_add = new ToolStripMenuItem("添加列");
                 cms.Items.Add(tsmi_add);

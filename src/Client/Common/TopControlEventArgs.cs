@@ -5,14 +5,14 @@ namespace BRITEZA.RENRILIN.Client.Common
 {
     public class TopControlEventArgs : EventArgs
     {
-        public TopControlEventArgs(PriceGroup c)
+        public TopControlEventArgs(PriceGroup priceGroup)
         {
-            this.C = c;
+            this.PriceGroup = priceGroup;
         }
 
         /// <summary>
         /// 被选中的列组。
         /// </summary>
-        public PriceGroup C { get; private set; }
+        public PriceGroup PriceGroup { get; private set; }
     }
 }

@@ -42,7 +42,7 @@ namespace BRITEZA.RENRILIN.Client.Common
             return new List<StockCode>(this.plates.Find(p => id == p.Id).Codes);
         }
 
-        public string GetStockGroupId(int id)
+        public string GetStockGroupName(int id)
         {
             return this.plates.Find(p => id == p.Id).Name;
         }
