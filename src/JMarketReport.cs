@@ -69,8 +69,7 @@ namespace BRITEZA.RENRILIN.AddIns
             InitializeComponent();
             jdgReport.KeyDown += (sender, e) =>
             {
-                Keys k = e.KeyCode;
-                switch (k)
+                switch (e.KeyCode)
                 {
                     case Keys.Tab: //[#ABB40] 采集状区切换;
                         {
@@ -689,7 +688,7 @@ namespace BRITEZA.RENRILIN.AddIns
             {
                 // This is the inverse of the paging formula: a sortOffset of -41 or 41 gives
                 // beginIndex 40, and -1 or 1 gives 0.
-                beginIndex = Convert.ToInt32(Math.Abs(this.sortOffset)) - 1;
+                beginIndex = Math.Abs(this.sortOffset) - 1;
             }
             if (this.stockList.Count <= pageSize)
             {
@@ -704,7 +703,7 @@ namespace BRITEZA.RENRILIN.AddIns
             else if (this.stockList.Count < (beginIndex + pageSize))
             {
                 //如果目标显示页的记录总数将要超出待显示的股票总数
-                endIndex = beginIndex + this.stockList.Count - Convert.ToInt32(Math.Abs(this.sortOffset)) + 1;
+                endIndex = beginIndex + this.stockList.Count - Math.Abs(this.sortOffset) + 1;
             }
             if (isDefinePlate == false)
             {
@@ -1265,9 +1264,8 @@ namespace BRITEZA.RENRILIN.AddIns
                 // column not yet in columns inserts that generated instance.
                 foreach (JDataGridColumn g in ColumnManager.GenerateColumns(price).FindAll(j => j.PG == PriceGroup.Market))
                 {
-                    JDataGridColumn t = g;
-                    ToolStripMenuItem tsmi = new ToolStripMenuItem(t.Name);
-                    tsmi.Tag = t;
+                    ToolStripMenuItem tsmi = new ToolStripMenuItem(g.Name);
+                    tsmi.Tag = g;
                     tsmi.Click += new EventHandler((object obj, EventArgs arg) =>
                         {
                             ToolStripMenuItem item = obj as ToolStripMenuItem;
@@ -1304,9 +1302,8 @@ namespace BRITEZA.RENRILIN.AddIns
 
                 foreach (JDataGridColumn g in ColumnManager.GenerateColumns(price).FindAll(j => j.PG == PriceGroup.Finance))
                 {
-                    JDataGridColumn t = g;
-                    ToolStripMenuItem tsmi = new ToolStripMenuItem(t.Name);
-                    tsmi.Tag = t;
+                    ToolStripMenuItem tsmi = new ToolStripMenuItem(g.Name);
+                    tsmi.Tag = g;
                     tsmi.Click += new EventHandler((object obj, EventArgs arg) =>
                     {
                         ToolStripMenuItem item = obj as ToolStripMenuItem;
